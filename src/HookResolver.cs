@@ -21,7 +21,7 @@ namespace Seas0nPass
         {
             // Keys ignore case, so requests that differ only in letter case share one cached
             // assembly.
-            this._loaded = new Dictionary<string, Assembly>((IEqualityComparer<string>)StringComparer.OrdinalIgnoreCase);
+            this._loaded = new Dictionary<string, Assembly>(StringComparer.OrdinalIgnoreCase);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(this.CurrentDomain_AssemblyResolve);
         }
 
@@ -35,7 +35,7 @@ namespace Seas0nPass
             {
                 // Holding the lock across the lookup and the load makes concurrent requests load
                 // each library only once.
-                Monitor.Enter((object)dictionary, ref lockTaken);
+                Monitor.Enter(dictionary, ref lockTaken);
                 if (!this._loaded.TryGetValue(key, out assembly))
                 {
                     using (Stream manifestResourceStream = this.GetType().Assembly.GetManifestResourceStream(key))
@@ -53,7 +53,7 @@ namespace Seas0nPass
             finally
             {
                 if (lockTaken)
-                    Monitor.Exit((object)dictionary);
+                    Monitor.Exit(dictionary);
             }
             return assembly;
         }
