@@ -28,14 +28,13 @@ namespace Seas0nPass
         private Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             string key = "Seas0nPass.Resources." + args.Name.Split(',')[0] + ".dll";
-            Dictionary<string, Assembly> dictionary = this._loaded;
             bool lockTaken = false;
             Assembly assembly;
             try
             {
                 // Holding the lock across the lookup and the load makes concurrent requests load
                 // each library only once.
-                Monitor.Enter(dictionary, ref lockTaken);
+                Monitor.Enter(this._loaded, ref lockTaken);
                 if (!this._loaded.TryGetValue(key, out assembly))
                 {
                     using (Stream manifestResourceStream = this.GetType().Assembly.GetManifestResourceStream(key))
@@ -53,7 +52,7 @@ namespace Seas0nPass
             finally
             {
                 if (lockTaken)
-                    Monitor.Exit(dictionary);
+                    Monitor.Exit(this._loaded);
             }
             return assembly;
         }
