@@ -5,7 +5,6 @@
  * bundled library is first needed.
  */
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
